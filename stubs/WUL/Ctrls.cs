@@ -69,13 +69,23 @@ namespace WUL.Ctrls
     /// </summary>
     public class GFlowLayoutPanel : GControl
     {
-        private readonly FlowLayoutPanel flow = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true, Margin = Padding.Empty };
+        private readonly FlowLayoutPanel flow = new FlowLayoutPanel { AutoScroll = true, Margin = Padding.Empty };
 
         public GFlowLayoutPanel()
         {
             Controls.Add(flow);
             GControls = new GControlCollection(flow.Controls);
             flow.MouseMove += (sender, e) => OnMouseMove(e);
+        }
+
+        /// <summary>
+        /// The flow fills the panel; sized here, as the designer's ResumeLayout(false) lays out no
+        /// docked child.
+        /// </summary>
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            flow.Size = ClientSize;
         }
 
         public Size AutoScrollMinSize
