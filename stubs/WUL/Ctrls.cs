@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using WUL.Localization;
 
@@ -178,6 +179,18 @@ namespace WUL.Ctrls
 
         public GControlCollection GControls { get; private set; }
 
+        private bool minimized;
+
+        /// <summary>
+        /// Mono's X11 driver reports a hidden window as Normal, so the Minimized asked for is kept
+        /// while the window is hidden.
+        /// </summary>
+        public new FormWindowState WindowState
+        {
+            get { return !Visible && minimized ? FormWindowState.Minimized : base.WindowState; }
+            set { minimized = value == FormWindowState.Minimized; base.WindowState = value; }
+        }
+
         public string SkinName { get; set; }
 
         public bool SmoothScroll { get; set; }
@@ -192,9 +205,21 @@ namespace WUL.Ctrls
             OnLanguageChanged(EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Mono's NotifyIcon(IContainer) does not join the container, so the form's tray icons
+        /// are disposed here; left to the finalizer, they fail once the display is closed.
+        /// </summary>
         protected override void Dispose(bool disposing)
         {
             ML.LanguageLoaded -= LanguageLoaded;
+            if (disposing)
+            {
+                foreach (FieldInfo field in GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                {
+                    NotifyIcon icon = field.GetValue(this) as NotifyIcon;
+                    if (icon != null) icon.Dispose();
+                }
+            }
             base.Dispose(disposing);
         }
 

@@ -118,14 +118,17 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void SecondHandoffAddsARowOnTopAndUploadsIt()
+        public void SecondHandoffShowsTheHiddenWindowAndUploadsOnTop()
         {
             string first = NewFile(1000);
             string second = NewFile(2000);
             Start(Handoff(first));
             WaitForRows(1);
+            Invoke(form, "Btn_Close_Click");
+            Assert.False(form.Visible);
             Assert.True(ProcessShareData.Send(Handoff(second)));
             UploadListItem[] rows = WaitForRows(2);
+            Assert.True(form.Visible);
             Assert.Equal(UploadListItem.UploadState.Success, rows[0].State);
             Assert.Equal(File.ReadAllBytes(second), Uploaded(second));
         }
