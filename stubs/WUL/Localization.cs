@@ -8,7 +8,6 @@ namespace WUL.Localization
     public static class ML
     {
         private static string[] languageFiles = new string[0];
-        private static string languageId;
 
         /// <summary>
         /// Raised after LoadLangResById; every GHostForm then runs its OnLanguageChanged.
@@ -25,8 +24,7 @@ namespace WUL.Localization
 
         public static void LoadLangResById(string id)
         {
-            languageId = id;
-            System.Diagnostics.Trace.WriteLine(string.Format("Language {0} ({1} language files)", languageId, languageFiles.Length));
+            System.Diagnostics.Trace.WriteLine(string.Format("Language {0} ({1} language files)", id, languageFiles.Length));
             if (LanguageLoaded != null) LanguageLoaded(null, EventArgs.Empty);
         }
 
