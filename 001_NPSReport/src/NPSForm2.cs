@@ -173,7 +173,7 @@ namespace NPSReport
         {
             unsafe
             {
-                fixed (byte* pScript = System.Text.UTF8Encoding.UTF8.GetBytes(script))
+                fixed (byte* pScript = System.Text.UTF8Encoding.UTF8.GetBytes(script + "\0"))
                 {
                     return wkeRunJsByFrame(webView, frameId, (IntPtr)pScript, isInClosure);
                 }
@@ -322,7 +322,7 @@ namespace NPSReport
         /// </summary>
         private string buildJS()
         {
-            string script = string.Format(@"                
+            string script = string.Format(System.Globalization.CultureInfo.InvariantCulture, @"                
            var oldSendData = sensorsDataAnalytic201505.kit.sendData;                               
            sensorsDataAnalytic201505.kit.sendData = (e, t)=>{{    
                let blockRatio = Math.random(); 

@@ -41,7 +41,7 @@ namespace NPSReport
             double cz = 0;
             // Each flag takes the next argument as its value. The match is by prefix, so "-pidX"
             // also counts as -pid.
-            for (int i = 0; i < CmdArgs.Length; i++)
+            for (int i = 0; i < CmdArgs.Length - 1; i++)
             {
                 if (CmdArgs[i].StartsWith("-pid"))
                 {
@@ -113,7 +113,7 @@ namespace NPSReport
                     contype = "mobile";
             }
 
-            string sUrl = string.Format(infoUrl, lang, contype, email, style, npsparams.ToString());
+            string sUrl = string.Format(infoUrl, Uri.EscapeDataString(lang), contype, Uri.EscapeDataString(email), Uri.EscapeDataString(style), Uri.EscapeDataString(npsparams.ToString()));
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);

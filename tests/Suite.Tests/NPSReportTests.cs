@@ -1,7 +1,14 @@
+using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Web;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using NPSReport;
+using WUL.Ctrls;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -37,6 +44,42 @@ namespace Suite.Tests
             string ini = Path.GetTempFileName();
             File.WriteAllLines(ini, new[] { "[Product]", "NPSPopupInterval=" + interval });
             return ini;
+        }
+
+        /// <summary>
+        /// Starts the program as its user does, on a machine whose locale writes 0,5, and reads the
+        /// survey URL and the sendData filter script of the window it opened.
+        /// </summary>
+        [Fact]
+        public void StartBuildsTheSurveyUrlAndFilterScriptFromItsFlags()
+        {
+            Uri url = null;
+            string script = null;
+            EventHandler idle = null;
+            idle = (sender, e) =>
+            {
+                Application.Idle -= idle;
+                NPSForm2 form = Application.OpenForms.OfType<NPSForm2>().Single();
+                url = form.Controls[0].Controls.OfType<GMBWebBrowser>().Single().Url;
+                script = (string)typeof(NPSForm2).GetMethod("buildJS", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                form.Close();
+            };
+            Application.Idle += idle;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                typeof(NPSForm2).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "-lng", "en", "-email", "tom+nps@example.com", "-cz", "0,5" } });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            var query = HttpUtility.ParseQueryString(url.Query);
+            Assert.Equal("email", query["contype"]);
+            Assert.Equal("tom+nps@example.com", query["contact"]);
+            Assert.Equal(0.5, (double)JObject.Parse(query["source"])["cz"]);
+            Assert.Contains("blockRatio <= 0.5)", script);
         }
 
         [Fact]
