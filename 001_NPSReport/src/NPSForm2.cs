@@ -92,7 +92,7 @@ namespace NPSReport
         /// Win32 CS_DROPSHADOW with the class-style index. SetClassLong changes the window class,
         /// so every window of that class gets the shadow.
         /// </summary>
-        private const int CS_DropSHADOW = 0x20000;// 0x00020000; 
+        private const int CS_DROPSHADOW = 0x20000;// 0x00020000; 
         private const int GCL_STYLE = (-26);
         private const int WM_NPS_HANDLE = 3490;
 
@@ -131,7 +131,7 @@ namespace NPSReport
             SetClassLong(
                this.Handle,
                GCL_STYLE,
-               GetClassLong(this.Handle, GCL_STYLE) | CS_DropSHADOW);
+               GetClassLong(this.Handle, GCL_STYLE) | CS_DROPSHADOW);
             m_params = aParams;
             ShowInTaskbar = false;//隐藏任务栏
             TopMost = true;//顶端
@@ -322,7 +322,7 @@ namespace NPSReport
         /// </summary>
         private string buildJS()
         {
-            string script = string.Format(System.Globalization.CultureInfo.InvariantCulture, @"                
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, @"                
            var oldSendData = sensorsDataAnalytic201505.kit.sendData;                               
            sensorsDataAnalytic201505.kit.sendData = (e, t)=>{{    
                let blockRatio = Math.random(); 
@@ -334,8 +334,6 @@ namespace NPSReport
                 {{ oldSendData(e,t);}}
              }};
             ", m_params.cz);
-           
-            return script;
         }
         /// <summary>
         /// submitClose is set before the rating is parsed, so a submit whose rating fails to parse

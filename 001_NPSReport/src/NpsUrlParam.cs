@@ -4,59 +4,59 @@ namespace NPSReport {
     [Obfuscation(Exclude = true)]
     public class NpsUrlParam
     {
-        private string _1104tid;
+        private string _tid;
 
         public string tid
         {
-            get { return _1104tid; }
-            set { _1104tid = value; }
+            get { return _tid; }
+            set { _tid = value; }
         }
-        private string _1104did;
+        private string _did;
 
         public string did
         {
-            get { return _1104did; }
-            set { _1104did = value; }
+            get { return _did; }
+            set { _did = value; }
         }
-        private int _1104pid;
+        private int _pid;
 
         public int pid
         {
-            get { return _1104pid; }
-            set { _1104pid = value; }
+            get { return _pid; }
+            set { _pid = value; }
         }
 
-        private string _1104pv;
+        private string _pv;
 
         public string pv
         {
-            get { return _1104pv; }
-            set { _1104pv = value; }
+            get { return _pv; }
+            set { _pv = value; }
         }
         /// <summary>
         /// The only constructor always assigns uid, so this empty default is always replaced, and a
         /// null argument stays null.
         /// </summary>
-        private string _1104uid = string.Empty;
+        private string _uid = string.Empty;
 
         public string uid
         {
-            get { return _1104uid; }
-            set { _1104uid = value; }
+            get { return _uid; }
+            set { _uid = value; }
         }
-        private int _1104ut;
+        private int _ut;
 
         public int ut
         {
-            get { return _1104ut; }
-            set { _1104ut = value; }
+            get { return _ut; }
+            set { _ut = value; }
         }
-        private double _1104cz;
+        private double _cz;
 
         public double cz
         {
-            get { return _1104cz; }
-            set { _1104cz = value; }
+            get { return _cz; }
+            set { _cz = value; }
         }
         public NpsUrlParam(string tid,string did, int pid, string pv ,string uid, int ut, double cz)
         {
