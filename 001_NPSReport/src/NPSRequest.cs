@@ -22,8 +22,7 @@ namespace NPSReport
 
         public override string ToString()
         {
-            string str = JsonConvert.SerializeObject(this);
-            return str;
+            return JsonConvert.SerializeObject(this);
         }
     }
 
