@@ -186,7 +186,7 @@ namespace fileUploadUi
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "FileUploadTool";
             this.TopMost = true;
-            this.SizeChanged += new System.EventHandler(this.MianFrom_SizeChanged);
+            this.SizeChanged += new System.EventHandler(this.MainForm_SizeChanged);
             this.FLP_Title.ResumeLayout(false);
             this.contextMenuStrip1.ResumeLayout(false);
             this.ResumeLayout(false);

@@ -154,7 +154,7 @@ namespace fileUploadUi
         /// <summary>
         /// AddUploadFileUi: Set UploadListItem parameters, display on the UI
         /// </summary>
-        /// <returns>itme:UploadListItem</returns>
+        /// <returns>item:UploadListItem</returns>
         private UploadListItem AddUploadFileUi()
         {
             // The row is built from the current static filePath, so it records the file of the
@@ -187,7 +187,7 @@ namespace fileUploadUi
         /// <summary>
         /// fileUploadComplete : Callback after uploading, PopupForm will display
         /// </summary>
-        private void fileUploadComplete(object serder, bool isSuccess)
+        private void fileUploadComplete(object sender, bool isSuccess)
         {
             // A success result shows the success image and any other result shows the failure
             // image.
@@ -196,7 +196,7 @@ namespace fileUploadUi
         }
 
         /// <summary>
-        /// ShowPopupForm : Display PopuoForm to users
+        /// ShowPopupForm : Display PopupForm to users
         /// </summary>
         private void ShowPopupForm(PopupForm.ImageState state)
         {
@@ -236,9 +236,9 @@ namespace fileUploadUi
         #region [Main] Buttons event in UI
 
         /// <summary>
-        /// MianFrom_SizeChanged : Hide MainFrom if minimized
+        /// MainForm_SizeChanged : Hide MainForm if minimized
         /// </summary>
-        private void MianFrom_SizeChanged(object serder, EventArgs e)
+        private void MainForm_SizeChanged(object sender, EventArgs e)
         {
             // Because ShowInTaskbar is false, a minimized form is hidden and can only be reached
             // again through the tray icon.
